@@ -1,0 +1,4 @@
+/// <summary>
+/// Direction for a scene fade.
+/// </summary>
+public enum Fade { In, Out }
