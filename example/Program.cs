@@ -49,7 +49,6 @@ public static class Race {
         var frames = 1;
         if (words[0] == "click") GUI.click = words[1];
         else if (words[0] is "enter" or "exit") {
-            // As physics would, each side meets the other's collider.
             var message = words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit";
             var zone = GameObject.Find(words[1]);
             var car = GameObject.Find("Car(Clone)");

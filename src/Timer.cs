@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Counts down, then enables driving and starts the race clock; also saves the finish time and
+/// Counts down, then enables driving and starts the race clock; also saves the best time and
 /// draws the pause and finish menus.
 /// </summary>
 public class Timer : MonoBehaviour {
@@ -146,7 +146,7 @@ public class Timer : MonoBehaviour {
        // Writes back the name just read, or "Player" when none is stored.
        PlayerPrefs.SetString("PlayerName", TIMENAMER);
          //SETTING OUR Highscore// 
-        PlayerPrefs.SetFloat("BestTime96", pastTime);
+        if(pastTime < bestTime){ PlayerPrefs.SetFloat("BestTime96", pastTime);}
         TimeObj.name = string.Empty + PlayerPrefs.GetFloat("BestTime96");}
         
         

@@ -48,7 +48,7 @@ public class GUIText : Behaviour { public string text = ""; }
 public class GUITexture : Behaviour;
 public class GUISkin;
 public struct Vector3;
-public struct Rect { public Rect(float x, float y, float width, float height) { } }
+public record struct Rect(float x, float y, float width, float height);
 public class WaitForSeconds(float seconds) { public float seconds = seconds; }
 public static class Time { public static float deltaTime, timeScale = 1; }
 public static class AudioListener { public static bool pause; }
@@ -61,10 +61,10 @@ public static class Input {
 }
 
 public static class PlayerPrefs {
-    static Dictionary<string, object> prefs = new();
+    public static Dictionary<string, object> prefs = new();
     public static bool HasKey(string key) => prefs.ContainsKey(key);
-    public static float GetFloat(string key) => prefs.TryGetValue(key, out var v) ? (float)v : 0;
-    public static string GetString(string key) => prefs.TryGetValue(key, out var v) ? (string)v : "";
+    public static float GetFloat(string key) => (float)prefs.GetValueOrDefault(key, 0f);
+    public static string GetString(string key) => (string)prefs.GetValueOrDefault(key, "");
     public static void SetFloat(string key, float value) => prefs[key] = value;
     public static void SetString(string key, string value) => prefs[key] = value;
 }

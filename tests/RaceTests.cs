@@ -3,7 +3,7 @@ using Xunit;
 
 public class RaceTests {
     static RaceTests() => ScoreBoard.Start(Race.url);
-    public RaceTests() { Timer.isFinished = false; Race.Load(); }
+    public RaceTests() { Timer.isFinished = false; PlayerPrefs.prefs.Clear(); Race.Load(); }
     static Timer Clock => (Timer)GameObject.Find("Finish").GetComponent("Timer");
     static string[] Play(string move) => Race.Move(move).Split('\n');
 
@@ -74,8 +74,11 @@ public class RaceTests {
         var time = Clock.pastTime;
         Assert.Contains($"You completed the race in {time} seconds!", Play("enter Finish"));
         Play("1");
-        Assert.True(Clock.pastTime == time && PlayerPrefs.GetFloat("BestTime96") == time);
+        Assert.True(Clock.pastTime == time);
         Play("click PLAY AGAIN");
-        Assert.Contains("Previous Time Time: " + time, Play("0.1"));
+        Assert.Contains("Previous Time Time: " + time, Play("5"));
+        Play("enter Checkpoint");
+        Play("enter Finish");
+        Assert.Equal("" + time, Clock.TimeObj.name);
     }
 }
