@@ -126,7 +126,6 @@ public class Timer : MonoBehaviour {
    
       
     void OnGUI () {
-     bool  TIMENAME = true;
         GUI.skin = customSkin;
         if(isFinished || OnMenu){
         float bestTime = 9999.99f;
@@ -140,14 +139,14 @@ public class Timer : MonoBehaviour {
           TIMENAMER = PlayerPrefs.GetString("PlayerName"); }
 
         
-       if(!OnMenu && isFinished == TIMENAME && !Scoreboard){
+       if(!OnMenu && isFinished && !Scoreboard){
        ((Behaviour)GetComponent("SendScore")).enabled = true;
        GUI.Label (new Rect(Screen.width/2-190, Screen.height-380 ,1000, 50),"You completed the race in " + pastTime + " seconds!");
        // Writes back the name just read, or "Player" when none is stored.
        PlayerPrefs.SetString("PlayerName", TIMENAMER);
          //SETTING OUR Highscore// 
         if(pastTime < bestTime){ PlayerPrefs.SetFloat("BestTime96", pastTime);}
-        TimeObj.name = string.Empty + PlayerPrefs.GetFloat("BestTime96");}
+        TimeObj.name = PlayerPrefs.GetFloat("BestTime96").ToString();}
         
         
        
